@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="advSearch.aspx.cs" Inherits="CustomerManagement.advSearch" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="advSearch.aspx.cs" Inherits="CustomerManagement.advSearch" EnableEventValidation="false" %>
 <!DOCTYPE html>
 <html>
 <head>

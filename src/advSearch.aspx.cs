@@ -116,7 +116,7 @@ namespace CustomerManagement
             string strsou = "";
             strsou = "SELECT count(*) FROM (SELECT * FROM usertab INNER JOIN customer ON usertab.useName=customer.tjren) where 1=1 " + this.ViewState["strsou"].ToString();
             yushu = "SELECT top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren order by customer.id  desc";
-            yushu1 = "select top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer WHERE 1=1 " + this.ViewState["strsou"].ToString() + " and customer.id <(select  top 1 min(customer.id) from (select top " + (Convert.ToInt32(Label2.Text) - 1) * pagesize + "  customer.id from usertab,customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren  order by customer.id desc))  and useName=tjren order by customer.id desc";
+            yushu1 = "select top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer WHERE 1=1 " + this.ViewState["strsou"].ToString() + " and customer.id <(select  top 1 min(id) from (select top " + (Convert.ToInt32(Label2.Text) - 1) * pagesize + "  customer.id from usertab,customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren  order by customer.id desc))  and useName=tjren order by customer.id desc";
             DatabaseAccess db = new DatabaseAccess();
             //如果是上一页或下一页时，原来选择条件不能改变
             if (this.ViewState["zongji"] == null)
@@ -313,6 +313,11 @@ namespace CustomerManagement
                 }
             }
 
+        }
+
+        // 导出时GridView1在新页面的表单中呈现（Mono仍以本页校验）
+        public override void VerifyRenderingInServerForm(Control control)
+        {
         }
 
         protected void Button4_Click(object sender, EventArgs e) 

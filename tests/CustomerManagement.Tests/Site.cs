@@ -108,6 +108,12 @@ namespace CustomerManagement.Tests
         // Posts the page last read back to url, with its fields as they stand and the given ones.
         public string Post(string url, params string[] fields)
         {
+            Send(HttpMethod.Post, url, Form(fields));
+            return Html;
+        }
+
+        public Dictionary<string, string> Form(params string[] fields)
+        {
             Dictionary<string, string> form = new Dictionary<string, string>();
             foreach (Match input in Regex.Matches(Html, "<input [^>]*>"))
             {
@@ -122,8 +128,7 @@ namespace CustomerManagement.Tests
                 form[select.Groups[1].Value] = WebUtility.HtmlDecode(option.Groups[1].Value);
             }
             for (int i = 0; i < fields.Length; i += 2) form[fields[i]] = fields[i + 1];
-            Send(HttpMethod.Post, url, form);
-            return Html;
+            return form;
         }
 
         // Clicks a LinkButton (or any __doPostBack target) named by its UniqueID.
