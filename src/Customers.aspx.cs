@@ -33,7 +33,7 @@ namespace CustomerManagement
                 }
                 else
                 {
-                    RangeValidator1.MaximumValue = Label2.Text;
+                    RangeValidator1.MaximumValue = Label1.Text;
                 }
             }
         }

@@ -44,6 +44,7 @@ namespace CustomerManagement.Tests
             Assert.DoesNotContain("页加客户", html);
             Assert.Contains("<span id=\"Label3\">12</span>", html);
             Assert.Contains("<span id=\"Label1\">2</span>", html);
+            Assert.Contains("RangeValidator1.maximumvalue = \"2\"", html);
 
             html = browser.Click("Customers.aspx", "LinkButton3");
             Assert.Contains("<span id=\"Label2\">2</span>", html);

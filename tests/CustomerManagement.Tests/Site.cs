@@ -88,6 +88,7 @@ namespace CustomerManagement.Tests
         public Browser(Site site)
         {
             http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(site.Url) };
+            http.DefaultRequestHeaders.UserAgent.ParseAdd("Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36");
         }
 
         public HttpResponseMessage Send(HttpMethod method, string url, Dictionary<string, string> form)
