@@ -71,7 +71,8 @@ namespace CustomerManagement.Tests
 
         public void Dispose()
         {
-            server.Kill(true);
+            Process.Start("kill", server.Id.ToString()).WaitForExit();
+            if (!server.WaitForExit(10000)) server.Kill(true);
             Directory.Delete(dir, true);
         }
     }
