@@ -28,7 +28,7 @@ namespace CustomerManagement.Tests
             int port = ((IPEndPoint)free.LocalEndpoint).Port;
             free.Stop();
             Url = "http://127.0.0.1:" + port + "/";
-            server = Process.Start(new ProcessStartInfo("bash", new[] { Path.Combine(root, "start.sh"), port.ToString(), dir }) { RedirectStandardOutput = true, RedirectStandardError = true });
+            server = Process.Start(new ProcessStartInfo("bash", new[] { Path.Combine(root, "start.sh"), port.ToString(), dir }));
             for (int i = 0; ; i++)
             {
                 try
