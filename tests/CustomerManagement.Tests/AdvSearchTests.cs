@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace CustomerManagement.Tests
@@ -11,11 +10,6 @@ namespace CustomerManagement.Tests
         public AdvSearchTests(Site site)
         {
             this.site = site;
-        }
-
-        private static string Row(string html, string name)
-        {
-            return Regex.Match(html, "<tr>(?:(?!</tr>).)*<td>" + name + "</td>.*?</tr>", RegexOptions.Singleline).Value;
         }
 
         [Fact]
@@ -42,20 +36,19 @@ namespace CustomerManagement.Tests
 
             html = browser.Post("advSearch.aspx", "CheckBoxList1$0", "市场部", "TextBox1", "", "TextBox2", "北京", "Button1", "查询");
             Assert.Contains("<span id=\"Label3\">12</span>", html);
-            string colleague = Row(html, "同事客户");
+            string colleague = browser.Row("同事客户");
+            Assert.Contains("<td>advB</td>", colleague);
             Assert.DoesNotContain("customEdit.aspx", colleague);
             Assert.DoesNotContain("__doPostBack", colleague);
-            Assert.Contains("customEdit.aspx", Row(html, "高级11"));
+            Assert.Contains("customEdit.aspx", browser.Row("高级11"));
 
             HttpResponseMessage export = browser.Send(HttpMethod.Post, "advSearch.aspx", browser.Form("Button4", "导出Excel"));
             Assert.Equal("application/vnd.ms-excel", export.Content.Headers.ContentType.MediaType);
             Assert.Contains("同事客户", browser.Html);
 
             browser.Post("advSearch.aspx", "TextBox1", "高级11", "TextBox2", "", "Button1", "查询");
-            string delete = Regex.Match(Row(browser.Html, "高级11"), @"GridView1\$ctl\d+\$LinkButton5").Value;
-            Assert.Contains("删除成功", browser.Click("advSearch.aspx", delete));
+            Assert.Contains("删除成功", browser.Click("advSearch.aspx", browser.InRow("高级11", "LinkButton5")));
             Assert.Equal("0", site.Sql("select count(*) from customer where customName='高级11'"));
         }
-
     }
 }

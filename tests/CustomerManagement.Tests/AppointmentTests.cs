@@ -37,15 +37,14 @@ namespace CustomerManagement.Tests
             Assert.Equal("电话拜访|带上合同|2|" + id + "|gs", site.Sql("select yulei,content,txri,gongsi,biaoshi from yuyue where yyren='booker'"));
             Assert.Contains("带上合同", browser.Html);
 
-            string row = Regex.Match(browser.Html, "<td>预约客户</td>.*?</tr>", RegexOptions.Singleline).Value;
-            string edit = Regex.Match(row, @"GridView1\$ctl\d+\$LinkButton1").Value;
-            browser.Click(url, edit);
+            string delete = browser.InRow("预约客户", "LinkButton2");
+            browser.Click(url, browser.InRow("预约客户", "LinkButton1"));
             Assert.Contains("预约修改", browser.Html);
             Assert.Contains("value=\"更新\"", browser.Html);
             Assert.Contains("更新成功", browser.Post(url, "TextBox4", "改为上门", "Button3", "更新"));
             Assert.Equal("改为上门", site.Sql("select content from yuyue where yyren='booker'"));
 
-            Assert.Contains("删除成功", browser.Click(url, Regex.Match(row, @"GridView1\$ctl\d+\$LinkButton2").Value));
+            Assert.Contains("删除成功", browser.Click(url, delete));
             Assert.Equal("0", site.Sql("select count(*) from yuyue where yyren='booker'"));
         }
     }

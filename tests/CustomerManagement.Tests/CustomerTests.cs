@@ -1,4 +1,3 @@
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace CustomerManagement.Tests
@@ -11,13 +10,6 @@ namespace CustomerManagement.Tests
         public CustomerTests(Site site)
         {
             this.site = site;
-        }
-
-        // The UniqueID of a control in the grid's row of this customer.
-        private static string InRow(string html, string id, string control)
-        {
-            Match row = Regex.Match(html, "<td>" + id + "</td>.*?</tr>", RegexOptions.Singleline);
-            return Regex.Match(row.Value, @"GridView1\$ctl\d+\$" + control).Value;
         }
 
         private void Add(Browser browser, string name)
@@ -72,8 +64,8 @@ namespace CustomerManagement.Tests
             site.Sql("insert into customer(customName,tjren) values('将删客户','deleter')");
             string id = site.Sql("select id from customer where customName='将删客户'");
             site.Sql("insert into yuyue(yulei,yusj,txri,yyren,gongsi,biaoshi) values('回访','2030-01-01',1,'deleter','" + id + "','gs')");
-            string html = browser.Get("Customers.aspx");
-            Assert.Contains("删除成功", browser.Click("Customers.aspx", InRow(html, id, "LinkButton5")));
+            browser.Get("Customers.aspx");
+            Assert.Contains("删除成功", browser.Click("Customers.aspx", browser.InRow(id, "LinkButton5")));
             Assert.DoesNotContain("将删客户", browser.Html);
             Assert.Equal("0", site.Sql("select count(*) from customer where id=" + id));
             Assert.Equal("deleter", site.Sql("select tjren from delcustomer where customName='将删客户'"));

@@ -146,6 +146,18 @@ namespace CustomerManagement.Tests
             return Post("login.aspx", "TextBox1", name, "TextBox2", password, "ImageButton1.x", "5", "ImageButton1.y", "5");
         }
 
+        // The grid row with a cell that holds text.
+        public string Row(string text)
+        {
+            return Regex.Match(Html, "<tr>(?:(?!</tr>).)*<td>" + text + "</td>.*?</tr>", RegexOptions.Singleline).Value;
+        }
+
+        // The UniqueID of a control in that row, to click.
+        public string InRow(string text, string control)
+        {
+            return Regex.Match(Row(text), @"GridView1\$ctl\d+\$" + control).Value;
+        }
+
         private static string Attr(string tag, string name)
         {
             Match m = Regex.Match(tag, " " + name + "=\"([^\"]*)\"");
