@@ -39,6 +39,7 @@ namespace CustomerManagement
 
             }
             dr.Close();
+            data.close();
         }
 
         private void yanzheng()

@@ -51,6 +51,7 @@ namespace CustomerManagement
             if (Session["admin"] == null)
             {
                 Response.Write("<script language='javascript'>alert('登录超时');top.location.href='login.aspx';</script>");
+                Response.End();
             }
             else
             {
@@ -89,7 +90,7 @@ namespace CustomerManagement
         private void show()
         {
 
-            String sql = "SELECT a.id as id, a.yulei, a.yusj, a.txri, a.yyren,a.content, a.gongsi,a.biaoshi,a.sj, b.id AS bid, b.customName AS bname FROM yuyue AS a, customer AS b WHERE int(a.gongsi)=b.id and a.biaoshi='gs' and yyren='" + SqlText(Session["admin"].ToString()) + "' and Format(yusj,'yyyy-mm-dd')>='" + DateTime.Now.ToShortDateString() + "' ORDER BY yusj,a.id DESC";
+            String sql = "SELECT a.id as id, a.yulei, a.yusj, a.txri, a.yyren,a.content, a.gongsi,a.biaoshi,a.sj, b.id AS bid, b.customName AS bname FROM yuyue AS a, customer AS b WHERE int(a.gongsi)=b.id and a.biaoshi='gs' and yyren='" + SqlText(Session["admin"].ToString()) + "' and Format(yusj,'yyyy-mm-dd')>='" + DateTime.Now.ToString("yyyy-MM-dd") + "' ORDER BY yusj,a.id DESC";
             DatabaseAccess kaer = new DatabaseAccess();
             kaer.showfypage(sql, Label16, Label17, Label15, LinkButton1, LinkButton2, LinkButton3, LinkButton4, GridView1, 12);
             kaer.close();
@@ -236,7 +237,7 @@ namespace CustomerManagement
         }
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            if (e.Row.RowType == DataControlRowType.DataRow && e.Row.Cells[2].Text != Session["admin"].ToString())
+            if (e.Row.RowType == DataControlRowType.DataRow && HttpUtility.HtmlDecode(e.Row.Cells[2].Text) != Session["admin"].ToString())
             {
                 ((LinkButton)e.Row.FindControl("LinkButton1")).Enabled = false;
                 ((LinkButton)e.Row.FindControl("LinkButton2")).Enabled = false;

@@ -20,7 +20,7 @@ namespace CustomerManagement
             if (Session["admin"] == null || Session["admin"].ToString()=="")
             {
                 Response.Write("<script language='javascript'>alert('登录超时');top.location.href='login.aspx';</script>");
-                return;
+                Response.End();
             }
             if (!Page.IsPostBack)
             {
@@ -67,13 +67,13 @@ namespace CustomerManagement
                     sql = "SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=0 and DateDiff('d',Now(),yusj)>=-30";
                     break;
                 case 2:
-                    sql = "SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=-30 and DateDiff('d',Now(),yusj)>=-90";
+                    sql = "SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-30 and DateDiff('d',Now(),yusj)>=-90";
                     break;
                 case 3:
-                    sql = "SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=-90 and DateDiff('d',Now(),yusj)>=-360";
+                    sql = "SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-90 and DateDiff('d',Now(),yusj)>=-360";
                     break;
                 case 4:
-                    sql = "SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=-360";
+                    sql = "SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-360";
                     break;
                 case 5:
                     sql = "SELECT id FROM customer WHERE id not in (SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + safe(Session["admin"].ToString()) + "' and int(yuyue.gongsi)=customer.id)";
@@ -275,6 +275,7 @@ namespace CustomerManagement
         }
         protected void Button3_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             Label2.Text = TextBox2.Text;
             show();
         }

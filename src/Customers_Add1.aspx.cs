@@ -17,7 +17,7 @@ namespace CustomerManagement
             if (Session["admin"] == null)
             {
                 Response.Write("<script language='javascript'>alert('登录超时');top.location.href='login.aspx';</script>");
-                return;
+                Response.End();
             }
 
             if (!Page.IsPostBack)

@@ -17,7 +17,7 @@ namespace CustomerManagement
             if (Session["admin"] == null)
             {
                 Response.Write("<script language='javascript'>alert('登录超时');top.location.href='login.aspx';</script>");
-                return;
+                Response.End();
             }
             if (!Page.IsPostBack)
             {
@@ -116,7 +116,6 @@ namespace CustomerManagement
             string strsou = "";
             strsou = "SELECT count(*) FROM (SELECT * FROM usertab INNER JOIN customer ON usertab.useName=customer.tjren) where 1=1 " + this.ViewState["strsou"].ToString();
             yushu = "SELECT top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren order by customer.id  desc";
-            yushu1 = "select top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer WHERE 1=1 " + this.ViewState["strsou"].ToString() + " and customer.id <(select  top 1 min(id) from (select top " + (Convert.ToInt32(Label2.Text) - 1) * pagesize + "  customer.id from usertab,customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren  order by customer.id desc))  and useName=tjren order by customer.id desc";
             DatabaseAccess db = new DatabaseAccess();
             //如果是上一页或下一页时，原来选择条件不能改变
             if (this.ViewState["zongji"] == null)
@@ -151,6 +150,7 @@ namespace CustomerManagement
                     Label2.Text = this.ViewState["yema"].ToString();
                 }
                 Label1.Text = this.ViewState["yema"].ToString();
+                yushu1 = "select top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer WHERE 1=1 " + this.ViewState["strsou"].ToString() + " and customer.id <(select  top 1 min(id) from (select top " + (Convert.ToInt32(Label2.Text) - 1) * pagesize + "  customer.id from usertab,customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren  order by customer.id desc))  and useName=tjren order by customer.id desc";
                 db.showdafenye(Label2, LinkButton1, LinkButton2, LinkButton3, LinkButton4,GridView1, Button3, (int)this.ViewState["yema"], yushu, yushu1);
             }
             db.close();
@@ -180,12 +180,12 @@ namespace CustomerManagement
                 }
                 else
                 {
-                    bumenstr=" and tjren='" + Session["admin"].ToString() + "'";
+                    bumenstr=" and tjren='" + safe(Session["admin"].ToString()) + "'";
                 }
             }
            else
            {
-               bumenstr = " and tjren='" + Session["admin"].ToString() + "'";
+               bumenstr = " and tjren='" + safe(Session["admin"].ToString()) + "'";
            }
             if (TextBox1.Text != "")
             {
@@ -277,6 +277,7 @@ namespace CustomerManagement
         }
         protected void Button3_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             Label2.Text = TextBox5.Text;
             show();
         }
@@ -298,7 +299,7 @@ namespace CustomerManagement
         {
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
-                if (e.Row.Cells[4].Text == Session["admin"].ToString())
+                if (HttpUtility.HtmlDecode(e.Row.Cells[4].Text) == Session["admin"].ToString())
                 {
                     ((HyperLink)e.Row.FindControl("HyperLink1")).NavigateUrl = "customEdit.aspx?id=" + e.Row.Cells[0].Text;
                 }

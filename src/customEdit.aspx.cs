@@ -16,7 +16,7 @@ namespace CustomerManagement
             if (Session["admin"] == null)
             {
                 Response.Write("<script language='javascript'>alert('登录超时');top.location.href='login.aspx';</script>");
-                return;
+                Response.End();
             }
             if (!Page.IsPostBack)
             {
@@ -74,8 +74,8 @@ namespace CustomerManagement
                 TextBox4.Text = df["fax"].ToString();
                 TextBox5.Text = df["wz"].ToString();
                 TextBox6.Text = df["email"].ToString();
-                DropDownList1.Items.FindByText(df["lyuan"].ToString()).Selected = true;
-                DropDownList4.Items.FindByText(df["sheng"].ToString()).Selected = true;
+                DropDownList1.SelectedIndex = DropDownList1.Items.IndexOf(DropDownList1.Items.FindByText(df["lyuan"].ToString()));
+                DropDownList4.SelectedIndex = DropDownList4.Items.IndexOf(DropDownList4.Items.FindByText(df["sheng"].ToString()));
                 if (DropDownList4.SelectedValue != "")
                 {
                     System.Data.OleDb.OleDbDataReader sda = db.GetdataReader("select * from city where cityname='" + DropDownList4.SelectedValue + "' order by id desc ");
@@ -90,18 +90,18 @@ namespace CustomerManagement
                     }
                     sda.Close();
                 }
-                DropDownList5.Items.FindByText(df["dshi"].ToString()).Selected = true;
+                DropDownList5.SelectedIndex = DropDownList5.Items.IndexOf(DropDownList5.Items.FindByText(df["dshi"].ToString()));
                 TextBox8.Text = df["lianxiren"].ToString();
-                DropDownList2.Items.FindByText(df["xiansheng"].ToString()).Selected = true;
-                DropDownList3.Items.FindByText(df["zhiwu"].ToString()).Selected = true;
+                DropDownList2.SelectedIndex = DropDownList2.Items.IndexOf(DropDownList2.Items.FindByText(df["xiansheng"].ToString()));
+                DropDownList3.SelectedIndex = DropDownList3.Items.IndexOf(DropDownList3.Items.FindByText(df["zhiwu"].ToString()));
                 TextBox9.Text = df["shouji"].ToString();
-                 DropDownList6.Items.FindByText(df["klei"].ToString()).Selected = true;
-                DropDownList7.Items.FindByText(df["xingp"].ToString()).Selected = true;
+                DropDownList6.SelectedIndex = DropDownList6.Items.IndexOf(DropDownList6.Items.FindByText(df["klei"].ToString()));
+                DropDownList7.SelectedIndex = DropDownList7.Items.IndexOf(DropDownList7.Items.FindByText(df["xingp"].ToString()));
                 TextBox10.Text = df["youb"].ToString();
                 TextBox11.Text = df["zhuy"].ToString();
                 TextBox12.Text = df["content"].ToString();           
             }
-            df.Read();
+            df.Close();
             db.close();
         }
         #endregion
@@ -115,7 +115,7 @@ namespace CustomerManagement
                 int i = db.Gettj(str);
                 if (i > 0)
                 {
-                    ClientScript.RegisterClientScriptBlock(this.GetType(), "message", "<script>alert('修改成功！');window.location.href='lianxir.aspx?id=" + Request["id"] + "';</script>");
+                    ClientScript.RegisterClientScriptBlock(this.GetType(), "message", "<script>alert('修改成功！');window.location.href='lianxir.aspx?id=" + safeid(Request["id"]) + "';</script>");
                 }
                 else
                 {
@@ -134,7 +134,10 @@ namespace CustomerManagement
             System.Data.OleDb.OleDbDataReader sda = db.GetdataReader("select * from city where cityname='" + DropDownList4.SelectedValue + "' order by id desc ");
             while (sda.Read())
             {
-                DropDownList5.Items.Add(sda["cityxia"].ToString());
+                foreach (string cxlist in sda["cityxia"].ToString().Trim().Split(','))
+                {
+                    if (DropDownList5.Items.FindByText(cxlist) == null) DropDownList5.Items.Add(cxlist);
+                }
             }
             sda.Close();
             db.close();

@@ -33,6 +33,7 @@ namespace CustomerManagement
                 Title = "客户管理：" + reader["comname"].ToString();
             }
             reader.Close();
+            kaer.close();
         }
     }
 }

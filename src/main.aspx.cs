@@ -41,9 +41,9 @@ namespace CustomerManagement
                     DatabaseAccess sql2 = new DatabaseAccess();
 
                     gena = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=0 and DateDiff('d',Now(),yusj)>=-30)");
-                    genb = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=-30 and DateDiff('d',Now(),yusj)>=-90)");
-                    genc = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=-90 and DateDiff('d',Now(),yusj)>=-360)");
-                    gend = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=-360)");
+                    genb = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-30 and DateDiff('d',Now(),yusj)>=-90)");
+                    genc = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-90 and DateDiff('d',Now(),yusj)>=-360)");
+                    gend = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-360)");
                     gene = sql2.zongji("SELECT count(*) FROM customer WHERE id not in (SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id)");
 
                     this.AppointmentCount = sql2.zongji("select count(*) from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)>=0");
@@ -78,6 +78,7 @@ namespace CustomerManagement
 
             }
             dr.Close();
+            data.close();
         }
 
         private void show()

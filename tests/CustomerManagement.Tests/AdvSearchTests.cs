@@ -50,5 +50,21 @@ namespace CustomerManagement.Tests
             Assert.Contains("删除成功", browser.Click("advSearch.aspx", browser.InRow("高级11", "LinkButton5")));
             Assert.Equal("0", site.Sql("select count(*) from customer where customName='高级11'"));
         }
+
+        [Fact]
+        public void AQuotedUserSearchesAndDeletingTheLastPageShowsThePageBefore()
+        {
+            Browser browser = site.User("o'adv");
+            for (int i = 1; i <= 21; i++)
+            {
+                site.Sql("insert into customer(customName,tjren) values('末页" + i + "','o''adv')");
+            }
+            browser.Get("advSearch.aspx");
+            Assert.Contains("<span id=\"Label3\">21</span>", browser.Post("advSearch.aspx", "Button1", "查询"));
+            Assert.Contains("末页1<", browser.Click("advSearch.aspx", "LinkButton4"));
+            Assert.Contains("删除成功", browser.Click("advSearch.aspx", browser.InRow("末页1", "LinkButton5")));
+            Assert.Contains("<span id=\"Label2\">2</span>", browser.Html);
+            Assert.Contains("customEdit.aspx", browser.Row("末页2"));
+        }
     }
 }

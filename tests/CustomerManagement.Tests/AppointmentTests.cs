@@ -46,6 +46,8 @@ namespace CustomerManagement.Tests
 
             Assert.Contains("删除成功", browser.Click(url, delete));
             Assert.Equal("0", site.Sql("select count(*) from yuyue where yyren='booker'"));
+            site.Sql("insert into yuyue(yulei,content,yusj,txri,yyren,gongsi,biaoshi) values('回访','昨天的','" + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd") + "',1,'booker','" + id + "','gs')");
+            Assert.DoesNotContain("昨天的", browser.Get(url));
         }
     }
 }

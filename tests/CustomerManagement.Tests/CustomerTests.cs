@@ -83,8 +83,24 @@ namespace CustomerManagement.Tests
             html = browser.Get("customEdit.aspx?id=" + id);
             Assert.Contains("value=\"020-1\"", html);
             Assert.Contains("<option selected=\"selected\" value=\"深圳\">", html);
-            Assert.Contains("修改成功", browser.Post("customEdit.aspx?id=" + id, "TextBox3", "020-2", "Button1", "修改"));
-            Assert.Equal("020-2|深圳", site.Sql("select dianhua,dshi from customer where id=" + id));
+            Assert.Contains("修改成功", browser.Post("customEdit.aspx?id=" + id, "TextBox3", "020-2", "DropDownList5", "广州", "Button1", "修改"));
+            Assert.Equal("020-2|广州", site.Sql("select dianhua,dshi from customer where id=" + id));
+            Assert.DoesNotContain("广州,深圳,珠海", browser.Html);
+
+            site.Sql("insert into customer(customName,tjren) values('空项客户','editor')");
+            Assert.Contains("空项客户", browser.Get("customEdit.aspx?id=" + site.Sql("select id from customer where customName='空项客户'")));
+        }
+
+        [Fact]
+        public void AnExpiredSessionAddsNothing()
+        {
+            Browser browser = site.User("expired");
+            browser.Get("Customers_Add1.aspx");
+            Dictionary<string, string> form = browser.Form("TextBox1", "超时客户", "TextBox3", "1", "Button1", "添加");
+            browser.Get("logout.aspx");
+            browser.Send(HttpMethod.Post, "Customers_Add1.aspx", form);
+            Assert.Contains("登录超时", browser.Html);
+            Assert.Equal("0", site.Sql("select count(*) from customer where customName='超时客户'"));
         }
 
         [Fact]

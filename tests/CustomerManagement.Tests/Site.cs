@@ -63,7 +63,7 @@ namespace CustomerManagement.Tests
         // A user of its own, logged in.
         public Browser User(string name, string bumen = "销售部")
         {
-            Sql("insert into usertab(useName,usepass,isou,bumen) values('" + name + "','pw',1,'" + bumen + "')");
+            Sql("insert into usertab(useName,usepass,isou,bumen) values('" + name.Replace("'", "''") + "','pw',1,'" + bumen + "')");
             Browser browser = new Browser(this);
             Assert.Contains("登陆成功", browser.Login(name, "pw"));
             return browser;
