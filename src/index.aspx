@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="index1.cs" Inherits="CustomerManagement.index1" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="index.aspx.cs" Inherits="CustomerManagement.index1" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="101.aspx.cs" Inherits="CustomerManagement.login1" EnableEventValidation="false" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="login.aspx.cs" Inherits="CustomerManagement.login1" EnableEventValidation="false" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="AppointmentPage.cs" Inherits="CustomerManagement.AppointmentPage" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="yuyue.aspx.cs" Inherits="CustomerManagement.AppointmentPage" %>
 <!DOCTYPE html>
 <html>
 <head>
