@@ -60,7 +60,7 @@ namespace CustomerManagement
         /// </summary>
         private string strid(int id)
         {
-            string xx = "";string sql="";
+            string ids = "";string sql="";
             switch (id)
             {
                 case 1:
@@ -83,11 +83,11 @@ namespace CustomerManagement
             OleDbDataReader dr = dbb.GetdataReader(sql);
             while (dr.Read())
             {
-                xx = xx + dr["id"].ToString() + ",";
+                ids = ids + dr["id"].ToString() + ",";
             }
             dr.Close();
             dbb.close();
-            return xx;            
+            return ids;            
         }
 
         private void show()

@@ -111,16 +111,16 @@ namespace CustomerManagement
         private void show()
         {
             int pagesize = 10;
-            string yushu = "";
-            string yushu1 = "";
-            string strsou = "";
-            strsou = "SELECT count(*) FROM (SELECT * FROM usertab INNER JOIN customer ON usertab.useName=customer.tjren) where 1=1 " + this.ViewState["strsou"].ToString();
-            yushu = "SELECT top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren order by customer.id  desc";
+            string sql = "";
+            string sql1 = "";
+            string strsql = "";
+            strsql = "SELECT count(*) FROM (SELECT * FROM usertab INNER JOIN customer ON usertab.useName=customer.tjren) where 1=1 " + this.ViewState["strsou"].ToString();
+            sql = "SELECT top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren order by customer.id  desc";
             DatabaseAccess db = new DatabaseAccess();
             //如果是上一页或下一页时，原来选择条件不能改变
             if (this.ViewState["zongji"] == null)
             { 
-                int zs= db.zongji(strsou);
+                int zs= db.zongji(strsql);
                 this.ViewState["zongji"]=zs;
             }
             Label3.Text = this.ViewState["zongji"].ToString();
@@ -150,8 +150,8 @@ namespace CustomerManagement
                     Label2.Text = this.ViewState["yema"].ToString();
                 }
                 Label1.Text = this.ViewState["yema"].ToString();
-                yushu1 = "select top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer WHERE 1=1 " + this.ViewState["strsou"].ToString() + " and customer.id <(select  top 1 min(id) from (select top " + (Convert.ToInt32(Label2.Text) - 1) * pagesize + "  customer.id from usertab,customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren  order by customer.id desc))  and useName=tjren order by customer.id desc";
-                db.showdafenye(Label2, LinkButton1, LinkButton2, LinkButton3, LinkButton4,GridView1, Button3, (int)this.ViewState["yema"], yushu, yushu1);
+                sql1 = "select top " + pagesize + " customer.id AS id, customer.sj AS sj, useName, bumen, tjren, customName, lianxiren, klei, xingp from usertab, customer WHERE 1=1 " + this.ViewState["strsou"].ToString() + " and customer.id <(select  top 1 min(id) from (select top " + (Convert.ToInt32(Label2.Text) - 1) * pagesize + "  customer.id from usertab,customer where 1=1 " + this.ViewState["strsou"].ToString() + " and useName=tjren  order by customer.id desc))  and useName=tjren order by customer.id desc";
+                db.showdafenye(Label2, LinkButton1, LinkButton2, LinkButton3, LinkButton4,GridView1, Button3, (int)this.ViewState["yema"], sql, sql1);
             }
             db.close();
         }

@@ -26,14 +26,14 @@ namespace CustomerManagement
         }
         private void banquan()
         {
-            DatabaseAccess kaer = new DatabaseAccess();
-            OleDbDataReader reader = kaer.GetdataReader("select top 1 * from company order by id");
+            DatabaseAccess data = new DatabaseAccess();
+            OleDbDataReader reader = data.GetdataReader("select top 1 * from company order by id");
             if (reader.Read())
             {
                 Title = "客户管理：" + reader["comname"].ToString();
             }
             reader.Close();
-            kaer.close();
+            data.close();
         }
     }
 }

@@ -38,22 +38,22 @@ namespace CustomerManagement
             {
                 if (!Page.IsPostBack)
                 {
-                    DatabaseAccess sql2 = new DatabaseAccess();
+                    DatabaseAccess data = new DatabaseAccess();
 
-                    gena = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=0 and DateDiff('d',Now(),yusj)>=-30)");
-                    genb = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-30 and DateDiff('d',Now(),yusj)>=-90)");
-                    genc = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-90 and DateDiff('d',Now(),yusj)>=-360)");
-                    gend = sql2.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-360)");
-                    gene = sql2.zongji("SELECT count(*) FROM customer WHERE id not in (SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id)");
+                    gena = data.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<=0 and DateDiff('d',Now(),yusj)>=-30)");
+                    genb = data.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-30 and DateDiff('d',Now(),yusj)>=-90)");
+                    genc = data.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-90 and DateDiff('d',Now(),yusj)>=-360)");
+                    gend = data.zongji("SELECT count(*) FROM (select DISTINCT customer.id from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)<-360)");
+                    gene = data.zongji("SELECT count(*) FROM customer WHERE id not in (SELECT DISTINCT customer.id FROM yuyue, customer WHERE biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id)");
 
-                    this.AppointmentCount = sql2.zongji("select count(*) from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)>=0");
-                    xinga = sql2.zongji("select count(*) from customer where xingp='★' and tjren='" + AdminForSql() + "'");
-                    xingb = sql2.zongji("select count(*) from customer where xingp='★★' and tjren='" + AdminForSql() + "'");
-                    xingc = sql2.zongji("select count(*) from customer where xingp='★★★' and tjren='" + AdminForSql() + "'");
-                    xingd = sql2.zongji("select count(*) from customer where xingp='★★★★' and tjren='" + AdminForSql() + "'");
-                    xinge = sql2.zongji("select count(*) from customer where xingp='★★★★★' and tjren='" + AdminForSql() + "'");
-                    xingf = sql2.zongji("select count(*) from customer where xingp='VIP' and tjren='" + AdminForSql() + "'");
-                    sql2.close();
+                    this.AppointmentCount = data.zongji("select count(*) from yuyue,customer where biaoshi='gs' and yyren='" + AdminForSql() + "' and int(yuyue.gongsi)=customer.id and DateDiff('d',Now(),yusj)>=0");
+                    xinga = data.zongji("select count(*) from customer where xingp='★' and tjren='" + AdminForSql() + "'");
+                    xingb = data.zongji("select count(*) from customer where xingp='★★' and tjren='" + AdminForSql() + "'");
+                    xingc = data.zongji("select count(*) from customer where xingp='★★★' and tjren='" + AdminForSql() + "'");
+                    xingd = data.zongji("select count(*) from customer where xingp='★★★★' and tjren='" + AdminForSql() + "'");
+                    xinge = data.zongji("select count(*) from customer where xingp='★★★★★' and tjren='" + AdminForSql() + "'");
+                    xingf = data.zongji("select count(*) from customer where xingp='VIP' and tjren='" + AdminForSql() + "'");
+                    data.close();
                     show();
                     showkh();
                     showyu();

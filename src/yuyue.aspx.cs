@@ -77,23 +77,23 @@ namespace CustomerManagement
         }
         private void drop(string nlei, System.Web.UI.WebControls.DropDownList dl)
         {
-            DatabaseAccess kaer = new DatabaseAccess();
-            System.Data.OleDb.OleDbDataReader rd = kaer.GetdataReader("select * from qita where namelei='" + SqlText(nlei) + "'");
+            DatabaseAccess data = new DatabaseAccess();
+            System.Data.OleDb.OleDbDataReader rd = data.GetdataReader("select * from qita where namelei='" + SqlText(nlei) + "'");
             while (rd.Read())
             {
                 dl.Items.Add(rd["name"].ToString());
             }
             rd.Close();
-            kaer.close();
+            data.close();
         }
 
         private void show()
         {
 
             String sql = "SELECT a.id as id, a.yulei, a.yusj, a.txri, a.yyren,a.content, a.gongsi,a.biaoshi,a.sj, b.id AS bid, b.customName AS bname FROM yuyue AS a, customer AS b WHERE int(a.gongsi)=b.id and a.biaoshi='gs' and yyren='" + SqlText(Session["admin"].ToString()) + "' and Format(yusj,'yyyy-mm-dd')>='" + DateTime.Now.ToString("yyyy-MM-dd") + "' ORDER BY yusj,a.id DESC";
-            DatabaseAccess kaer = new DatabaseAccess();
-            kaer.showfypage(sql, Label16, Label17, Label15, LinkButton1, LinkButton2, LinkButton3, LinkButton4, GridView1, 12);
-            kaer.close();
+            DatabaseAccess data = new DatabaseAccess();
+            data.showfypage(sql, Label16, Label17, Label15, LinkButton1, LinkButton2, LinkButton3, LinkButton4, GridView1, 12);
+            data.close();
         }
 
         protected void Button3_Click(object sender, EventArgs e)
@@ -103,13 +103,13 @@ namespace CustomerManagement
             TimeSpan d3 = d1.Subtract(d2);    //相差天数
             if (d3.Days > int.Parse(TextBox3.Text))   //比较天数
             {
-                DatabaseAccess kaer = new DatabaseAccess();
+                DatabaseAccess data = new DatabaseAccess();
                 string sql;
                 int o;
                 if (Button3.Text == "添加")
                 {
                     sql = "insert into yuyue(yulei,content,yusj,txri,yyren,gongsi,biaoshi) values('" + SqlText(DropDownList1.SelectedValue) + "','" + SqlText(TextBox4.Text) + "','" + SqlText(TextBox2.Text) + "','" + SqlText(TextBox3.Text) + "','" + SqlText(Session["admin"].ToString()) + "','" + SqlText(Request["id"]) + "','gs')";
-                    o = kaer.Gettj(sql);
+                    o = data.Gettj(sql);
                     if (o > 0)
                     {
                         ClientScript.RegisterStartupScript(GetType(), "message", "<script>alert('添加成功！');</script>");
@@ -118,13 +118,13 @@ namespace CustomerManagement
                 else
                 {
                     sql = "update yuyue set yulei='" + SqlText(DropDownList1.SelectedValue) + "',content='" + SqlText(TextBox4.Text) + "',yusj='" + SqlText(TextBox2.Text) + "',txri='" + SqlText(TextBox3.Text) + "' where id=" + this.ViewState["id"].ToString();
-                    o = kaer.Gettj(sql);
+                    o = data.Gettj(sql);
                     if (o > 0)
                     {
                         ClientScript.RegisterStartupScript(GetType(), "message", "<script>alert('更新成功！');</script>");
                     }
                 }
-                kaer.close();
+                data.close();
                 Panel2.Visible = false;
                 Button2.Visible = false;
                 if (Label17.Text == "0")
@@ -177,10 +177,10 @@ namespace CustomerManagement
             Button2.Visible = false;
             Panel2.Visible = false;
             string strID = GridView1.DataKeys[e.RowIndex].Values[0].ToString();
-            DatabaseAccess kaer = new DatabaseAccess();
-            int reader = kaer.Gettj("delete from yuyue where id=" + strID);
-            kaer.close();
-            if (reader > 0)
+            DatabaseAccess data = new DatabaseAccess();
+            int i = data.Gettj("delete from yuyue where id=" + strID);
+            data.close();
+            if (i > 0)
             {
                 ClientScript.RegisterStartupScript(GetType(), "message", "<script>alert('删除成功！');</script>");
             }
@@ -194,8 +194,8 @@ namespace CustomerManagement
             {
                 GridViewRow gdRow = (GridViewRow)((LinkButton)e.CommandSource).Parent.Parent;
                 int ID = System.Convert.ToInt32(GridView1.DataKeys[gdRow.RowIndex].Value);
-                DatabaseAccess kaer = new DatabaseAccess();
-                OleDbDataReader reader = kaer.GetdataReader("select a.id, a.yulei, a.yusj, a.txri, a.yyren,a.content, a.gongsi,a.sj, b.id, b.customName as bname from yuyue as a,customer AS b   where int(a.gongsi)=b.id and a.id=" + ID);
+                DatabaseAccess data = new DatabaseAccess();
+                OleDbDataReader reader = data.GetdataReader("select a.id, a.yulei, a.yusj, a.txri, a.yyren,a.content, a.gongsi,a.sj, b.id, b.customName as bname from yuyue as a,customer AS b   where int(a.gongsi)=b.id and a.id=" + ID);
                 if (reader.Read())
                 {
                     Label18.Text = "预约修改";
@@ -209,7 +209,7 @@ namespace CustomerManagement
                     this.ViewState["id"] = reader["a.id"].ToString();
                 }
                 reader.Close();
-                kaer.close();
+                data.close();
                 Panel2.Visible = true;
             }
         }
