@@ -99,8 +99,7 @@ namespace CustomerManagement
             }
             if (Request["viplevel"] != null)
             {
-                string mm = Request["viplevel"];
-                switch (mm)
+                switch (Request["viplevel"])
                 {
                     case "1":
                         strvip = "and xingp='★'";
@@ -124,13 +123,9 @@ namespace CustomerManagement
             }
             if (Request["otype"] != null)
             {
-                int otypes = int.Parse(Request["otype"].ToString());
+                int otypes = int.Parse(Request["otype"]);
                 strid01=strid(otypes);
-                if (strid01 == "")
-                {
-                    strid01 = "";
-                }
-                else
+                if (strid01 != "")
                 {
                     strid01 = strid01.Remove(strid01.Length - 1, 1);
                     strid01 =" and id in("+ strid01 +")";
@@ -143,8 +138,7 @@ namespace CustomerManagement
             DatabaseAccess dbb = new DatabaseAccess();
             if (ViewState["zongji"] == null)//当记录总数为空时才执行
             {
-                int zong = dbb.zongji(strsql);
-                ViewState["zongji"] = zong;
+                ViewState["zongji"] = dbb.zongji(strsql);
             }
             Label3.Text = ViewState["zongji"].ToString();
             if (ViewState["zongji"].ToString() == "0")
@@ -193,7 +187,7 @@ namespace CustomerManagement
         /// </summary>
         protected void LinkButton2_Click(object sender, EventArgs e)
         {
-            Label2.Text = Convert.ToString(Convert.ToInt32(Label2.Text.ToString()) - 1);
+            Label2.Text = Convert.ToString(Convert.ToInt32(Label2.Text) - 1);
             show();
         }
         /// <summary>
@@ -201,7 +195,7 @@ namespace CustomerManagement
         /// </summary>
         protected void LinkButton3_Click(object sender, EventArgs e)
         {
-            Label2.Text = Convert.ToString(Convert.ToInt32(Label2.Text.ToString()) + 1);
+            Label2.Text = Convert.ToString(Convert.ToInt32(Label2.Text) + 1);
             show();
         }
         /// <summary>

@@ -81,11 +81,11 @@ namespace CustomerManagement
             {
                 DropDownList5.Items.Clear();
                 DropDownList5.Items.Add(new ListItem("请选择!", ""));
-                string aa = dr["cityxia"].ToString().Trim();
-                string[] bb = aa.Split(',');
-                foreach (string cc in bb)
+                string cityxia = dr["cityxia"].ToString().Trim();
+                string[] cxsj = cityxia.Split(',');
+                foreach (string cxlist in cxsj)
                 {
-                    DropDownList5.Items.Add(cc);
+                    DropDownList5.Items.Add(cxlist);
                 }
             }
             dr.Close();

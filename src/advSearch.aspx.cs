@@ -120,8 +120,7 @@ namespace CustomerManagement
             //如果是上一页或下一页时，原来选择条件不能改变
             if (this.ViewState["zongji"] == null)
             { 
-                int zs= db.zongji(strsql);
-                this.ViewState["zongji"]=zs;
+                this.ViewState["zongji"] = db.zongji(strsql);
             }
             Label3.Text = this.ViewState["zongji"].ToString();
             if (this.ViewState["zongji"].ToString() == "0")
@@ -162,9 +161,8 @@ namespace CustomerManagement
         protected void Button1_Click(object sender, EventArgs e)
         {
             string bumenstr = "";
-            int i = CheckBoxList1.Items.Count;
             //如果选中了下列部门
-            if (i > 0)
+            if (CheckBoxList1.Items.Count > 0)
             {
                 foreach (ListItem li in CheckBoxList1.Items)
                 {
@@ -308,7 +306,7 @@ namespace CustomerManagement
                     ((HyperLink)e.Row.FindControl("HyperLink1")).Enabled = false;
                     ((LinkButton)e.Row.FindControl("LinkButton5")).Enabled = false;
 
-                    ((LinkButton)e.Row.FindControl("LinkButton5")).OnClientClick = "retun false";
+                    ((LinkButton)e.Row.FindControl("LinkButton5")).OnClientClick = "return false";
                     ((HyperLink)e.Row.FindControl("HyperLink1")).ForeColor = System.Drawing.Color.Black;
                     ((LinkButton)e.Row.FindControl("LinkButton5")).ForeColor = System.Drawing.Color.Black;
                 }

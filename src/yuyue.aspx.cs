@@ -241,7 +241,7 @@ namespace CustomerManagement
             {
                 ((LinkButton)e.Row.FindControl("LinkButton1")).Enabled = false;
                 ((LinkButton)e.Row.FindControl("LinkButton2")).Enabled = false;
-                ((LinkButton)e.Row.FindControl("LinkButton2")).OnClientClick = "retun false";
+                ((LinkButton)e.Row.FindControl("LinkButton2")).OnClientClick = "return false";
                 ((LinkButton)e.Row.FindControl("LinkButton1")).ForeColor = System.Drawing.Color.Black ;
                 ((LinkButton)e.Row.FindControl("LinkButton2")).ForeColor = System.Drawing.Color.Black ;
             }
